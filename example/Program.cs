@@ -6,12 +6,17 @@ using Dorvitec.Sms.MAS;
 
 class Program
 {
+    private const string Usage = "usage: Example.exe <account> <password> send|sendlist|receive|info|passwd [arguments]";
+
     static int Main(string[] a)
     {
-        PostMsgAPI api = new PostMsgAPI();
-        api.Account = a[0];
-        api.Password = a[1];
-        ISms sms = api;
+        if (a.Length < 3)
+        {
+            Console.WriteLine(Usage);
+            return 2;
+        }
+
+        ISms sms = new PostMsgAPI { Account = a[0], Password = a[1] };
         sms.Initialize();
         sms.Login();
         try
@@ -48,6 +53,6 @@ class Program
             case "passwd":
                 return sms.ModifyPassword(a[3]);
         }
-        throw new ArgumentException("commands: send, sendlist, receive, info, passwd");
+        throw new ArgumentException(Usage);
     }
 }

@@ -21,10 +21,7 @@ public class PostMsgAPITests
         free.Stop();
         gateway.Start(port);
         Settings.Default["Dorvitec_Sms_MAS_net_mobsms_sms_MainService"] = "http://127.0.0.1:" + port + "/websend/mainservice.asmx";
-        PostMsgAPI api = new PostMsgAPI();
-        api.Account = "demo";
-        api.Password = "secret";
-        sms = api;
+        sms = new PostMsgAPI { Account = "demo", Password = "secret" };
     }
 
     [Fact]

@@ -27,11 +27,7 @@ public class Gateway
     {
         foreach (string[] fields in accounts.Select(a => a.Split(':')))
         {
-            Account account = new Account();
-            account.Password = fields[1];
-            account.ShortName = fields[2];
-            account.Points = int.Parse(fields[3]);
-            this.Accounts[fields[0]] = account;
+            this.Accounts[fields[0]] = new Account { Password = fields[1], ShortName = fields[2], Points = int.Parse(fields[3]) };
         }
     }
 
